@@ -16,7 +16,6 @@ if (!app.RootFrame.Navigate(new Uri("/MainPage.xaml", UriKind.Relative)))
 
 var page = (PhoneApplicationPage)app.RootFrame.Content;
 var list = (ListBox)page.FindName("lstArea");
-var items = list.ItemsSource.Cast<object>().ToList();
 while (true)
 {
     Print(page.Content);
@@ -25,7 +24,7 @@ while (true)
     if (string.IsNullOrWhiteSpace(line))
         return 0;
     if (int.TryParse(line, out int row))
-        list.SelectedItem = row >= 1 && row <= items.Count ? items[row - 1] : null;
+        list.SelectedItem = list.ItemsSource.Cast<object>().ElementAtOrDefault(row - 1);
 }
 
 static void Print(UIElement element)
