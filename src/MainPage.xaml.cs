@@ -50,9 +50,7 @@ namespace ES
             // changes.
             if (lstArea.SelectedItem != null)
             {
-                var item = lstArea.SelectedItem;
-
-                ESItem ESItem = item as ESItem;
+                ESItem ESItem = lstArea.SelectedItem as ESItem;
 
                 // Clearing first keeps an image slot with an empty code from showing the previous
                 // region's picture.
